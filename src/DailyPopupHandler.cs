@@ -1,0 +1,96 @@
+using System.Collections.Generic;
+using UnityEngine;
+
+public class DailyPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
+{
+    [SerializeField] private Camera cam;
+    [SerializeField] private GameObject curtain;
+    [SerializeField] private Transform itemRoot;
+
+    private DAILYITEM_TYPE[] itemTypes = new DAILYITEM_TYPE[]
+    {
+        DAILYITEM_TYPE.HINT, DAILYITEM_TYPE.HINT, DAILYITEM_TYPE.HINT, DAILYITEM_TYPE.HINT, DAILYITEM_TYPE.SKIN
+    };
+
+    private int[] itemValue = new int[]
+    {
+        1, 1, 2, 1, 20
+    };
+
+    private List<DailyItem> dailyItemList = new List<DailyItem>();
+
+    public void DoDataExchange()
+    {
+    }
+
+    public void OnEnterPopup(object param)
+    {
+        CreateDailyItem();
+    }
+
+    public void OnLeavePopup()
+    {
+        DestroyDailyItem();
+    }
+
+    private void OnEscape()
+    {
+        ButtonAction("claim");
+    }
+
+    private void OnButton(tk2dUIItem _button)
+    {
+        ButtonAction(_button.name);
+    }
+
+    private void ButtonAction(string _buttonName)
+    {
+        BMSoundHelper.Play("UIclick", false);
+        switch (_buttonName)
+        {
+            case "claim":
+                {
+                    int __itemIndex = DataContainer<Data.Root>.Data.gameData.record.dailyItemIndex;
+                    dailyItemList[__itemIndex].SetCheck(itemTypes[__itemIndex], delegate ()
+                    {
+                        switch (itemTypes[__itemIndex])
+                        {
+                            case DAILYITEM_TYPE.HINT:
+                                DataContainer<Data.Root>.Data.gameData.record.hintCount += itemValue[__itemIndex];
+                                break;
+                            default:
+                                DataContainer<Data.Root>.Data.skinData[itemValue[__itemIndex]].record.state = 1;
+                                DataContainer<Data.Root>.Data.skinData[itemValue[__itemIndex]].SaveContext();
+                                break;
+                        }
+                        DataContainer<Data.Root>.Data.gameData.record.dailyItemIndex++;
+                        DataContainer<Data.Root>.Data.gameData.SaveContext();
+
+                        PlayerPrefs.SetString("LastDailyPopupTime", System.DateTime.Today.ToString());
+                        Scene.ClosePopup("DailyPopup");
+                    });
+                }
+                break;
+        }
+    }
+
+    private void CreateDailyItem()
+    {
+        for (int i = 0; i < 5; i++)
+        {
+            DailyItem __item = BMPool.GetItem("DailyItem", itemRoot).GetComponent<DailyItem>();
+            __item.transform.localPosition = new Vector3(-9.5f + 4.75f * i, 0f, -1f);
+            __item.Set(i, itemTypes[i], itemValue[i]);
+            dailyItemList.Add(__item);
+        }
+    }
+
+    private void DestroyDailyItem()
+    {
+        for (int i = 0; i < dailyItemList.Count; i++)
+        {
+            BMPool.Abandon(dailyItemList[i].gameObject);
+        }
+        dailyItemList.Clear();
+    }
+}

@@ -1,0 +1,11 @@
+/// <summary>
+/// The flags occupy bits 24 to 26, so they combine with each other and with values in lower bits.
+/// </summary>
+[System.Flags]
+public enum tk2dTileFlags
+{
+	None = 0,
+	FlipX = 0x01000000,
+	FlipY = 0x02000000,
+	Rot90 = 0x04000000,
+}
