@@ -16,6 +16,7 @@ public class Director : SingletonMonoBehaviour<Director>
 	//-----------------------------------------------------
 	protected override void Awake()
 	{
+		SetDataType();
 		base.Awake();
 
 		// Players whose system language is Korean see the terms on every launch until they agree
@@ -156,6 +157,8 @@ public class Director : SingletonMonoBehaviour<Director>
 	//-----------------------------------------------------
 	void OnApplicationPause(bool isPause)
 	{
+		if( isPause ) Utility.AlarmRegister();
+		else Utility.AlarmUnregister();
 	}
 
 	//-----------------------------------------------------

@@ -19,16 +19,16 @@ public class LevelSceneHandler : MonoBehaviour, IGameScene {
 		if(!BMSoundHelper.IsPlaying("BGM_Levelscene"))
 			BMSoundHelper.PlayBGM("BGM_Levelscene", 0, true, true);
 
-		prevPackageNum = Data.gameData.record.lastPlayedPackageNum;
+		prevPackageNum = DataContainer<Data.Root>.Data.gameData.record.lastPlayedPackageNum;
 
 		if(param != null && param is int) {
 			packageNum = (int)param;
 			Director.Instance.SetGameBG(packageNum);
 			if(packageNum != prevPackageNum) {
 				prevPackageNum = packageNum;
-				Data.gameData.record.lastPlayedPackageNum = packageNum;
-				Data.gameData.record.lastPlayedLevelIndex = 0;
-				Data.gameData.SaveContext();
+				DataContainer<Data.Root>.Data.gameData.record.lastPlayedPackageNum = packageNum;
+				DataContainer<Data.Root>.Data.gameData.record.lastPlayedLevelIndex = 0;
+				DataContainer<Data.Root>.Data.gameData.SaveContext();
 				
 				levelItemRoot.transform.localPosition = Vector3.zero;
 			}
@@ -36,12 +36,12 @@ public class LevelSceneHandler : MonoBehaviour, IGameScene {
 				SortLevelItem();
 		}
 		else {
-			packageNum = Data.gameData.record.lastPlayedPackageNum;
+			packageNum = DataContainer<Data.Root>.Data.gameData.record.lastPlayedPackageNum;
 			SortLevelItem();
 		}
 		
-		Director.Instance.SetGameBG(Data.gameData.record.lastPlayedPackageNum);
-		stageTileText.text = Data.packageData[packageNum].display;
+		Director.Instance.SetGameBG(DataContainer<Data.Root>.Data.gameData.record.lastPlayedPackageNum);
+		stageTileText.text = DataContainer<Data.Root>.Data.packageData[packageNum].display;
 		CreateLevelItem();
 		
 		Director.Instance.OpenDailyPopup();
@@ -90,7 +90,7 @@ public class LevelSceneHandler : MonoBehaviour, IGameScene {
 	}
 	
 	private void SortLevelItem() {
-		int lastIndex = Data.gameData.record.lastPlayedLevelIndex;
+		int lastIndex = DataContainer<Data.Root>.Data.gameData.record.lastPlayedLevelIndex;
 		if(lastIndex < 3)
 			levelItemRoot.transform.localPosition = Vector3.zero;
 		else if(lastIndex > 16)

@@ -45,21 +45,21 @@ public class MainSceneHandler : MonoBehaviour, IGameScene {
 		
 		if(isFirstRun) {
 			Director.Instance.SetGameBG(0);
-			Data.gameData.record.lastUpdateVersion = Application.version;
-          	Data.gameData.SaveContext();
+			DataContainer<Data.Root>.Data.gameData.record.lastUpdateVersion = Application.version;
+          	DataContainer<Data.Root>.Data.gameData.SaveContext();
 			StartCoroutine(LoadScene("PlayScene", new object[] {0, 0}));
 		}
-		else if(Data.gameData.record.isPlaying) {
+		else if(DataContainer<Data.Root>.Data.gameData.record.isPlaying) {
 			Scene.ShowPopup("CommonPopup", "ContinuePopup", (object _param) => {
 				if((bool)_param) {
-					int playedPackageNum = Data.gameData.record.lastPlayedPackageNum;
-					int playedLevelIndex = Data.gameData.record.lastPlayedLevelIndex;
+					int playedPackageNum = DataContainer<Data.Root>.Data.gameData.record.lastPlayedPackageNum;
+					int playedLevelIndex = DataContainer<Data.Root>.Data.gameData.record.lastPlayedLevelIndex;
 					Director.Instance.SetGameBG(playedPackageNum);
 					StartCoroutine(LoadScene("PlayScene", new object[] {playedPackageNum, playedLevelIndex}));
 				}
 				else {
-					Data.gameData.record.isPlaying = false;
-					Data.gameData.SaveContext();
+					DataContainer<Data.Root>.Data.gameData.record.isPlaying = false;
+					DataContainer<Data.Root>.Data.gameData.SaveContext();
 					StartCoroutine(LoadScene("PackageScene"));
 				}
 			});

@@ -19,7 +19,7 @@ public class PackageSceneHandler : MonoBehaviour, IGameScene {
 			BMSoundHelper.PlayBGM("BGM_Levelscene", 0, true, true);
 
 		if(param != null && param is bool && (bool)param) {
-			if(!Data.gameData.record.isRatePopup) {
+			if(!DataContainer<Data.Root>.Data.gameData.record.isRatePopup) {
 				string date = PlayerPrefs.GetString("RateTime", "none");
 				if(!date.Equals(DateTime.Today.ToString())) {
 					PlayerPrefs.SetString("RateTime", DateTime.Today.ToString());
@@ -28,7 +28,7 @@ public class PackageSceneHandler : MonoBehaviour, IGameScene {
 			}
 		}
 
-		Director.Instance.SetGameBG(Data.gameData.record.lastPlayedPackageNum);
+		Director.Instance.SetGameBG(DataContainer<Data.Root>.Data.gameData.record.lastPlayedPackageNum);
 		CreatePackageItem();
 		SortPackageItem();
 		Director.Instance.OpenDailyPopup();
@@ -79,10 +79,10 @@ public class PackageSceneHandler : MonoBehaviour, IGameScene {
 	}
 	
 	private void SortPackageItem() {
-		int lastIndex = Data.gameData.record.lastPlayedPackageNum;
+		int lastIndex = DataContainer<Data.Root>.Data.gameData.record.lastPlayedPackageNum;
 		if(lastIndex < 2)
 			packageItemRoot.transform.localPosition = Vector3.zero;
-		else if(lastIndex > Data.packageData.Length-1-2)
+		else if(lastIndex > DataContainer<Data.Root>.Data.packageData.Length-1-2)
 			packageItemRoot.transform.localPosition = Vector3.right * -46;
 		else
 			packageItemRoot.transform.localPosition = Vector3.right * (-8 - 10 * (lastIndex-2));
@@ -103,8 +103,8 @@ public class PackageSceneHandler : MonoBehaviour, IGameScene {
 					Scene.ShowPopup("CommonPopup", "Feedback", (object _result) => {
 						if((bool)_result) {
 							Share.SendFeedback();
-							Data.gameData.record.isRatePopup = true;
-							Data.gameData.SaveContext();
+							DataContainer<Data.Root>.Data.gameData.record.isRatePopup = true;
+							DataContainer<Data.Root>.Data.gameData.SaveContext();
 						}
 					});
 					break;
@@ -113,8 +113,8 @@ public class PackageSceneHandler : MonoBehaviour, IGameScene {
 					Scene.ShowPopup("CommonPopup", "Rate", (object _result) => {
 						if((bool)_result) {
 							UncleBill.OpenStore(null, true);
-							Data.gameData.record.isRatePopup = true;
-							Data.gameData.SaveContext();
+							DataContainer<Data.Root>.Data.gameData.record.isRatePopup = true;
+							DataContainer<Data.Root>.Data.gameData.SaveContext();
 						}
 					});
 					break;

@@ -3,17 +3,6 @@ using System.Collections.Generic;
 using UnityEngine;
 using Holoville.HOTween;
 
-public enum GAME_STATE
-{
-	NONE = -1,
-	LOADING,
-	PLAY,
-	WAIT,
-	HINT,
-	CLEAR,
-	GAMEOVER
-}
-
 public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 {
 	[SerializeField] private Camera cam;

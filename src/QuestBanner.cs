@@ -1,6 +1,5 @@
 using UnityEngine;
 using System;
-using P31.Utils;
 
 public class QuestBanner : BMRecycler {
 	[SerializeField] private tk2dTextMesh titleText = null;

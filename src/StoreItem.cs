@@ -20,7 +20,7 @@ public class StoreItem : BMRecycler {
    	private int count;
    	private Action action;
 	
-	public void Set(STORE_TYPE _type, int _count, string _price, Action _action) {
+	public void Set(STORE_TYPE _type, int _count, string _price, Action _action = null) {
   		type = _type;
   		count = _count;
   		
@@ -84,8 +84,8 @@ public class StoreItem : BMRecycler {
   			{
   				Purchase("hint" + count, success => {
 					if(success) {
-						Data.gameData.record.hintCount += count;
-          				Data.gameData.SaveContext();
+						DataContainer<Data.Root>.Data.gameData.record.hintCount += count;
+          				DataContainer<Data.Root>.Data.gameData.SaveContext();
 					}
   				});
   			}
@@ -112,8 +112,8 @@ public class StoreItem : BMRecycler {
   					Context.AdManager.ShowVideo("videoReward", success => {
   						Context.AdManager.SkipInterstitial(30.0f);
   						if(success) {
-  							Data.gameData.record.hintCount++;
-          					Data.gameData.SaveContext();
+  							DataContainer<Data.Root>.Data.gameData.record.hintCount++;
+          					DataContainer<Data.Root>.Data.gameData.SaveContext();
           					
 							Scene.ShowPopup("CommonPopup", "RewardHintPopup");
   						}

@@ -32,7 +32,7 @@ public static class Utility {
  	
  	public static void AlarmRegister() {
   		//의사에 따라서 notification 차단
-  		if(!Data.gameData.record.isNotificationOn) return;
+  		if(!DataContainer<Data.Root>.Data.gameData.record.isNotificationOn) return;
 
   		string title = "BLOXORZ: Roll the Block";
  		string message = notifications[UnityEngine.Random.Range(0, notifications.Length)];
