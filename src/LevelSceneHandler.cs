@@ -82,7 +82,7 @@ public class LevelSceneHandler : MonoBehaviour, IGameScene {
 	}  
 	
 	private void CreateLevelItem() {
-		for(int i=0; i<Data.packageData[packageNum].levels.Length; i++) {
+		for(int i=0; i<DataContainer<Data.Root>.Data.packageData[packageNum].levels.Length; i++) {
 			LevelItem item = BMPool.GetItem("LevelItem", levelItemRoot).GetComponent<LevelItem>();
 			item.transform.localPosition = new Vector3(-12 + 10 * i, -2, -1);
 			item.Set(packageNum, i);

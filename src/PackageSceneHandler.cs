@@ -71,7 +71,7 @@ public class PackageSceneHandler : MonoBehaviour, IGameScene {
 	}  
 	
 	private void CreatePackageItem() {
-		for(int i=0; i<Data.packageData.Length; i++) {
+		for(int i=0; i<DataContainer<Data.Root>.Data.packageData.Length; i++) {
 			PackageItem item = BMPool.GetItem("PackageItem", packageItemRoot).GetComponent<PackageItem>();
 			item.transform.localPosition = new Vector3(-12 + 10 * i, -2, -1);
 			item.Set(i);

@@ -187,6 +187,7 @@ namespace UnityEngine
 			get => parentTransform;
 			set
 			{
+				if (parentTransform == value) return;
 				parentTransform?.children.Remove(this);
 				parentTransform = value;
 				value?.children.Add(this);
