@@ -31,6 +31,7 @@ public class SettingPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 
     public void OnLeavePopup()
     {
+        isPlayScene = false;
         gameData.SaveContext();
     }
 

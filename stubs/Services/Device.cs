@@ -1,5 +1,6 @@
 // Stand-in for the device's sound, local notifications, push messages, consent and terms dialogs,
-// feedback mail and quit (not rebuilt): state is kept, nothing is played or sent, steps are printed.
+// feedback mail and quit (not rebuilt): state is kept (the sound choices in PlayerPrefs, across runs),
+// nothing is played or sent, steps are printed.
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -8,10 +9,10 @@ using UnityEngine;
 
 public static class BMSoundHelper
 {
-	static BMSoundHelper() => Engine.Resetting += () => { CurrentBGM = null; EnableBGM = EnableSFX = true; };
+	static BMSoundHelper() => Engine.Resetting += () => CurrentBGM = null;
 
-	public static bool EnableBGM { get; set; } = true;
-	public static bool EnableSFX { get; set; } = true;
+	public static bool EnableBGM { get => PlayerPrefs.GetInt("EnableBGM", 1) == 1; set => PlayerPrefs.SetInt("EnableBGM", value ? 1 : 0); }
+	public static bool EnableSFX { get => PlayerPrefs.GetInt("EnableSFX", 1) == 1; set => PlayerPrefs.SetInt("EnableSFX", value ? 1 : 0); }
 	public static string CurrentBGM { get; private set; }
 
 	public static void Play(string name, bool b = true) { }
