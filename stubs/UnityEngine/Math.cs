@@ -30,7 +30,6 @@ namespace UnityEngine
 		public static Vector3 operator -(Vector3 a) => new Vector3(-a.x, -a.y, -a.z);
 		public static Vector3 operator *(Vector3 a, float d) => new Vector3(a.x * d, a.y * d, a.z * d);
 		public static Vector3 operator *(float d, Vector3 a) => a * d;
-		public static Vector3 operator /(Vector3 a, float d) => new Vector3(a.x / d, a.y / d, a.z / d);
 		public static bool operator ==(Vector3 a, Vector3 b) { var d = a - b; return d.x * d.x + d.y * d.y + d.z * d.z < 1e-10f; }
 		public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
 		public static Vector3 Lerp(Vector3 a, Vector3 b, float t) => a + (b - a) * t;
@@ -46,7 +45,6 @@ namespace UnityEngine
 	{
 		public Vector3 eulerAngles;
 		public static Quaternion Euler(Vector3 euler) => new Quaternion { eulerAngles = euler };
-		public static Quaternion identity => new Quaternion();
 	}
 
 	public struct Color
@@ -65,7 +63,6 @@ namespace UnityEngine
 		public static int CeilToInt(float f) => (int)Math.Ceiling(f);
 		public static int FloorToInt(float f) => (int)Math.Floor(f);
 		public static int Clamp(int value, int min, int max) => Math.Clamp(value, min, max);
-		public static float Clamp(float value, float min, float max) => Math.Clamp(value, min, max);
 	}
 
 	public static class Random
@@ -73,6 +70,5 @@ namespace UnityEngine
 		static readonly System.Random random = new System.Random();
 		/// <summary>An int from min (inclusive) to max (exclusive).</summary>
 		public static int Range(int min, int max) => random.Next(min, max);
-		public static float Range(float min, float max) => min + (float)random.NextDouble() * (max - min);
 	}
 }

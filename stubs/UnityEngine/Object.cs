@@ -24,12 +24,6 @@ namespace UnityEngine
 
 		public static bool operator !=(Object a, Object b) => !(a == b);
 
-		public static void Destroy(Object obj)
-		{
-			if (obj is GameObject go) go.DestroyTree();
-			else if (obj is Component c) { c.destroyed = true; c.gameObject.components.Remove(c); Engine.behaviours.Remove(c as MonoBehaviour); }
-		}
-
 		/// <summary>Prefabs come from Resources.Load: a new instance is built by the prefab's builder.</summary>
 		public static Object Instantiate(Object original)
 		{
@@ -37,8 +31,6 @@ namespace UnityEngine
 				return Engine.Load(go.builder);
 			throw new NotSupportedException("only registered prefabs can be instantiated");
 		}
-
-		public static T Instantiate<T>(T original) where T : Object => (T)Instantiate((Object)original);
 	}
 
 	public sealed class GameObject : Object
@@ -51,8 +43,6 @@ namespace UnityEngine
 		public GameObject gameObject => this;
 		public bool activeSelf => active;
 		public bool activeInHierarchy => active && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
-
-		public GameObject() : this("New Game Object") { }
 
 		public GameObject(string name)
 		{
@@ -97,7 +87,6 @@ namespace UnityEngine
 		}
 
 		public T GetComponent<T>() => components.OfType<T>().FirstOrDefault();
-		public Component GetComponent(Type type) => components.FirstOrDefault(type.IsInstanceOfType);
 		public T[] GetComponents<T>() => components.OfType<T>().ToArray();
 
 		public T GetComponentInChildren<T>(bool includeInactive = false) => GetComponentsInChildren<T>(includeInactive).FirstOrDefault();
@@ -196,6 +185,5 @@ namespace UnityEngine
 
 		public int childCount => children.Count;
 		public Transform GetChild(int index) => children[index];
-		public void SetParent(Transform p) => parent = p;
 	}
 }

@@ -71,16 +71,14 @@ namespace UnityEngine
 
 	public class ParticleSystem : Component
 	{
-		public bool isPlaying { get; private set; }
-		public void Play() => isPlaying = true;
-		public void Stop() => isPlaying = false;
+		public void Play() { }
+		public void Stop() { }
 	}
 
 	public class Animator : Behaviour
 	{
 		public float speed { get; set; } = 1f;
-		public string state { get; private set; }
-		public void Play(string stateName) => state = stateName;
+		public void Play(string stateName) { }
 	}
 
 	/// <summary>Public fields only, as Unity's JsonUtility.</summary>
