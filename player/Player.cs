@@ -50,10 +50,11 @@ namespace GamePlayer
 				case "pause": Engine.Pause(true); break;
 				case "resume": Engine.Pause(false); break;
 				case "wait": seconds = float.Parse(arg, CultureInfo.InvariantCulture); break;
-				case "quit": Application.Quit(); return "bye";
+				case "quit": Application.Quit(); break;
 				default: error = "commands: touch, tap NAME, joy DIR, swipe DIR, tab NAME, pick N, escape, push ITEM, pause, resume, wait SECONDS, quit"; break;
 			}
 			Run(seconds);
+			if (Engine.Quitted) return "bye";
 			return (error == null ? "" : "! " + error + "\n") + Screen();
 		}
 
