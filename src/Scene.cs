@@ -12,6 +12,7 @@ public static class Scene
 	{
 		public string name;
 		public GameObject root;
+		public object param;
 		public Callback<object> callback;
 	}
 
@@ -81,7 +82,7 @@ public static class Scene
 	{
 		popups.RemoveAll(p => p.root == null);
 		GameObject root = Root(_name);
-		popups.Add(new Popup { name = _name, root = root, callback = _callback });
+		popups.Add(new Popup { name = _name, root = root, param = _param, callback = _callback });
 		root.SetActive(true);
 		root.GetComponent<IPopupWnd>().OnEnterPopup(_param);
 	}
@@ -95,8 +96,11 @@ public static class Scene
 		Popup popup = popups[index];
 		popups.RemoveAt(index);
 		popup.root.GetComponent<IPopupWnd>().OnLeavePopup();
-		if( !popups.Exists(p => p.root == popup.root) )
+		Popup beneath = popups.FindLast(p => p.root == popup.root);
+		if( beneath == null )
 			popup.root.SetActive(false);
+		else
+			beneath.root.GetComponent<IPopupWnd>().OnEnterPopup(beneath.param);
 
 		if( popup.callback != null )
 			popup.callback(_result);

@@ -69,22 +69,16 @@ namespace GameTests
 		}
 
 		[Fact]
-		public void TheTopPopupClosesFirstAndItsCallbackMayOpenTheNext()
+		public void APopupClosedOverTheSamePopupLeavesTheOneBeneathWorking()
 		{
-			using var game = new Game(Prefs("dataSet", "A", "gameData", """{"lastUpdateVersion":"1.2.0"}"""));
-			game.Do("touch", "tap claim");
-			Assert.Equal(new[] { "DailyPopup", "CommonPopup" }, Scene.Popups);
-			game.Do("tap ok");
+			using var game = new Game(Prefs("dataSet", "A", "gameData", Later + "}"));
+			game.Do("touch", "tap exit");
+			int hints = DataContainer<Data.Root>.Data.gameData.record.hintCount;
+			Assert.Contains("message=\"You get Hint\"", game.Do("push hint"));
+			Assert.Matches("== PackageScene > CommonPopup\n(.|\n)*CommonPopup: .*rightLabel=\"Play On\" title=\"Quit the Game\\?\".*\n  buttons: left right", game.Do("tap ok"));
+			Assert.Equal(hints + 1, DataContainer<Data.Root>.Data.gameData.record.hintCount);
+			Assert.StartsWith("== PackageScene\n", game.Do("tap right"));
 			Assert.Empty(Scene.Popups);
-			Assert.Equal(4, DataContainer<Data.Root>.Data.gameData.record.hintCount);
-			Scene.ChangeTo("PackageScene", true);
-			Assert.Contains("title=\"Rate Us!\"", game.Do("tap right"));
-			Assert.Equal(new[] { "CommonPopup" }, Scene.Popups);
-			game.Do("tap right");
-			Assert.Empty(Scene.Popups);
-			Assert.True(DataContainer<Data.Root>.Data.gameData.record.isRatePopup);
-			game.Do("tap setting", "tap howToPlay", "escape");
-			Assert.Equal(new[] { "SettingPopup" }, Scene.Popups);
 		}
 
 		[Fact]
