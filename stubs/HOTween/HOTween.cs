@@ -8,7 +8,7 @@ using UnityEngine;
 
 namespace Holoville.HOTween
 {
-	public enum EaseType { Linear, EaseInCubic, EaseOutCubic, EaseInOutCubic, EaseInOutBack }
+	public enum EaseType { Linear, EaseInCubic, EaseInOutCubic, EaseInOutBack }
 
 	public static class HOTween
 	{
@@ -133,7 +133,6 @@ namespace Holoville.HOTween
 			switch (ease)
 			{
 				case EaseType.EaseInCubic: return t * t * t;
-				case EaseType.EaseOutCubic: return 1 - u * u * u;
 				case EaseType.EaseInOutCubic: return t < 0.5f ? 4 * t * t * t : 1 - 4 * u * u * u;
 				case EaseType.EaseInOutBack:
 					return t < 0.5f ? 2 * t * t * ((s + 1) * 2 * t - s) : (w * w * ((s + 1) * w + s) + 2) / 2;

@@ -28,11 +28,6 @@ namespace GooglePlayGames.BasicApi
 	public class PlayerStats { }
 }
 
-namespace GooglePlayGames.Native
-{
-	internal class NativeClient { }
-}
-
 namespace GooglePlayGames.Native.PInvoke
 {
 	public class PlatformConfiguration { }

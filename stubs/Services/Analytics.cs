@@ -39,13 +39,12 @@ namespace Firebase.Messaging
 	public static class FirebaseMessaging
 	{
 		static readonly string token = Guid.NewGuid().ToString("N");
-		static EventHandler<TokenReceivedEventArgs> handlers;
 
 		/// <summary>Each new subscriber gets the token right away.</summary>
 		public static event EventHandler<TokenReceivedEventArgs> TokenReceived
 		{
-			add { handlers += value; value?.Invoke(null, new TokenReceivedEventArgs { Token = token }); }
-			remove { handlers -= value; }
+			add { value?.Invoke(null, new TokenReceivedEventArgs { Token = token }); }
+			remove { }
 		}
 	}
 }

@@ -165,12 +165,6 @@ namespace UnityEngine
 		public Vector3 localEulerAngles { get; set; }
 		public Vector3 localScale { get; set; } = Vector3.one;
 
-		public Quaternion localRotation
-		{
-			get => Quaternion.Euler(localEulerAngles);
-			set => localEulerAngles = value.eulerAngles;
-		}
-
 		public Transform parent
 		{
 			get => parentTransform;

@@ -43,7 +43,6 @@ namespace UnityEngine
 	public class Renderer : Component
 	{
 		Material instance;
-		public bool enabled { get; set; } = true;
 		public Material sharedMaterial { get; set; }
 
 		/// <summary>This renderer's own copy of its material, made on first use.</summary>
