@@ -81,7 +81,7 @@ namespace GamePlayer
 		static string Joy(string direction)
 		{
 			if (Scene.Popups.Any()) return "a popup is open";
-			var button = Top()?.GetComponentsInChildren<tk2dUIItem>(true).FirstOrDefault(b => b.name == direction && b.transform.parent.name == "joystick");
+			var button = Top()?.GetComponentsInChildren<tk2dUIItem>().FirstOrDefault(b => b.name == direction && b.transform.parent.name == "joystick");
 			if (button == null) return "no joystick button " + direction;
 			button.SimulateClick();
 			return null;

@@ -58,7 +58,7 @@ public class PlayTests
 		game.Do("tap setting", "tap finger", "tap exit");
 		Assert.True(R.gameData.record.isInputFinger);
 		Assert.DoesNotContain("left", game.Screen.Split('\n').First(l => l.Contains("buttons:")));
-		Assert.Contains("Move : 1", Moves(game, (d + 2) % 4));
+		Assert.StartsWith($"! no joystick button {Dirs[(d + 2) % 4]}\n", Moves(game, (d + 2) % 4));
 		Assert.Contains("Move : 2", game.Do("swipe " + Dirs[(d + 2) % 4]));
 		Assert.Contains($"NORMAL standing at ({s % 15}, {s / 15})", game.Screen);
 	}
