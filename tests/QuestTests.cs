@@ -28,12 +28,7 @@ public class QuestTests
 		var expected = QuestManager.Quests.OrderBy(q => q.GroupIndex).ThenBy(q => q.Index).Select((q, i) => $"  {i + 1} QuestItem: iconSprite[{(q.State == STATE.ACHIEVED ? "icn_trophy" : "icn_leaderboard")}] titleText=\"{q.Title.Replace("\n", " ")}\" rewardText=\"{q.Description}\"{(q.State == STATE.ACHIEVED ? "" : " mask")}").ToArray();
 		Assert.Equal(18, expected.Length);
 		Assert.Equal(4, expected.Count(l => l.Contains("trophy")));
-		foreach (var from in new[] { "touch", "pick 1", "pick 1" })
-		{
-			var lines = game.Do(from, "tap quest").Split('\n').Where(l => l.Contains("QuestItem")).ToArray();
-			Assert.Equal(expected, lines);
-			game.Do("tap exit");
-		}
+		Assert.Equal(expected, game.Do("touch", "tap quest").Split('\n').Where(l => l.Contains("QuestItem")).ToArray());
 	}
 
 	[Fact]

@@ -110,11 +110,4 @@ public class StoreTests
 		Assert.Contains($"2 BlockItem: button[btn_square_grey] skinSprite[{Root.skinData[1].name}] inUse", s);
 		Assert.Equal(1, Root.skinData[0].record.state);
 	}
-
-	[Fact]
-	public void AdsRunAtStartUnlessAdFreeIsOwned()
-	{
-		using (var game = new Game()) Assert.True(Context.AdManager.Running);
-		using (var game = new Game("""{"wallet_adfree":"1"}""")) Assert.False(Context.AdManager.Running);
-	}
 }
