@@ -199,6 +199,7 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 			{
 				case "back":
 					gameState = GAME_STATE.WAIT;
+					StopAllCoroutines();
 					Scene.ShowPopup("CommonPopup", "BackPopup", (_param) => 
 						{ if((bool)_param) 
 							{ gameState = GAME_STATE.GAMEOVER; Scene.ChangeTo(isEditorMode ? "EditorScene" : "LevelScene"); DWATTHelper.endStageEvent(isClear: false); }

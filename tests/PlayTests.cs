@@ -219,9 +219,11 @@ public class PlayTests
 		Assert.Equal(("PlayScene", 0), (Scene.Current, Scene.Popups.Count()));
 		game.Do("tap hint", "tap right", "tap back");
 		int moves = MoveCount(game);
-		game.Do("wait 3");
+		game.Do("wait 3.1"); // so Play On comes between two steps of the paused replay
 		Assert.Equal(moves, MoveCount(game));
-		game.Do("tap right", "wait 10");
+		game.Do("tap right");
+		Assert.InRange(MoveCount(game) - moves, 1, 7);
+		game.Do("wait 10");
 		Assert.Contains("ClearPopup", game.Screen);
 		game.Do("tap retry", "tap back", "tap left");
 		Assert.Equal("LevelScene", Scene.Current);
