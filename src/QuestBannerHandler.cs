@@ -21,6 +21,11 @@ public class QuestBannerHandler : MonoBehaviour
 		QuestManager.OnAchievedQuest += OnAchievedQuest;
 	}
 
+	void OnDestroy()
+	{
+		QuestManager.OnAchievedQuest -= OnAchievedQuest;
+	}
+
 	//-----------------------------------------------------
 	public void DoDataExchange()
 	{

@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
+using System.Reflection;
 using System.Text.Json;
 using PriveLio.Quest;
 using UnityEngine;
@@ -48,7 +49,10 @@ public class QuestTests
 	public void SettingsQuestsGrantOneHintOnce()
 	{
 		using var game = new Game(Prefs(""));
-		game.Start(); // later run
+		Engine.Reset(); // the world is torn down without the game's quit, then the game starts again
+		game.Start();
+		var handlers = (System.Delegate)typeof(QuestManager).GetField("OnAchievedQuest", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+		Assert.Single(handlers.GetInvocationList());
 		game.Do("touch", "tap setting");
 		int hints = D.gameData.record.hintCount;
 		foreach (var (first, again, id) in new[] { ("finger", "joystick", "ChangeControlType"), ("support", "support", "SendFeedback"), ("rate", "rate", "RateGame") })

@@ -128,7 +128,7 @@ namespace UnityEngine
 			foreach (var c in components)
 			{
 				c.destroyed = true;
-				if (c is MonoBehaviour mb) { mb.StopAllCoroutines(); Engine.behaviours.Remove(mb); }
+				if (c is MonoBehaviour mb) { if (mb.awoken) Engine.Call(mb, "OnDestroy"); mb.StopAllCoroutines(); Engine.behaviours.Remove(mb); }
 			}
 			transform.parent = null;
 			destroyed = true;

@@ -39,6 +39,12 @@ namespace PriveLio.Quest
 		}
 
 		//-----------------------------------------------------
+		void OnDestroy()
+		{
+			foreach( var quest in Quests ) quest.EndTracking();
+		}
+
+		//-----------------------------------------------------
 		void OnApplicationQuit()
 		{
 			foreach( var quest in Quests ) quest.EndTracking();
