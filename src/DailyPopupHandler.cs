@@ -19,12 +19,15 @@ public class DailyPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 
     private List<DailyItem> dailyItemList = new List<DailyItem>();
 
+    private bool isClaimed;
+
     public void DoDataExchange()
     {
     }
 
     public void OnEnterPopup(object param)
     {
+        isClaimed = false;
         CreateDailyItem();
     }
 
@@ -50,6 +53,9 @@ public class DailyPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
         {
             case "claim":
                 {
+                    if (isClaimed)
+                        break;
+                    isClaimed = true;
                     int __itemIndex = DataContainer<Data.Root>.Data.gameData.record.dailyItemIndex;
                     dailyItemList[__itemIndex].SetCheck(itemTypes[__itemIndex], delegate ()
                     {

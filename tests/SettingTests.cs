@@ -72,6 +72,7 @@ public class SettingTests
 		using var game = Later();
 		int hints = G.hintCount;
 		Assert.Contains("DailyPopup", game.Do("touch"));
+		Input.PressKey(KeyCode.Escape); // the back key right after the tap claims once more
 		var s = game.Do("tap claim");
 		Assert.Contains("1 DailyItem: dayText=\"1 DAY\" countText=\"x1\" check\n", s);
 		Assert.Contains("CommonPopup: title=\"Reward\" message=\"You get Hint\"", s);
