@@ -103,7 +103,8 @@ public class ClearAries1Level : Quest
         get
         {
 
-            return DataContainer<Data.Root>.Data.packageData[packageNum].levels[levelIndex].record.earnedStar > 0;
+            return DataContainer<Data.Root>.Data.packageData[packageNum].levels[levelIndex].record.earnedStar > 0 &&
+                DataContainer<Data.Root>.Data.skinData[skinIndex].record.state > 0;
 
         }
     }

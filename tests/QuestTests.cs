@@ -25,7 +25,7 @@ public class QuestTests
 	[Fact]
 	public void QuestListShowsAllQuestsInOrderWithTrophies()
 	{
-		using var game = new Game(Prefs(",'usedHintCount':10,'isRateGame':true", "package0_level0", "{'isOpened':true,'earnedStar':2}"));
+		using var game = new Game(Prefs(",'usedHintCount':10,'isRateGame':true", "package0_level0", "{'isOpened':true,'earnedStar':2}", "skin1", "{'state':1}"));
 		var expected = QuestManager.Quests.OrderBy(q => q.GroupIndex).ThenBy(q => q.Index).Select((q, i) => $"  {i + 1} QuestItem: iconSprite[{(q.State == STATE.ACHIEVED ? "icn_trophy" : "icn_leaderboard")}] titleText=\"{q.Title.Replace("\n", " ")}\" rewardText=\"{q.Description}\"{(q.State == STATE.ACHIEVED ? "" : " mask")}").ToArray();
 		Assert.Equal(18, expected.Length);
 		Assert.Equal(4, expected.Count(l => l.Contains("trophy")));
