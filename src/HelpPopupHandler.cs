@@ -11,6 +11,7 @@ public class HelpPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
     [SerializeField] private GameObject[] popupButtons;
 
     private int pageNum;
+    private int pageStart;
     private int pageLimit;
 
     private string[] titleArr = new string[] {
@@ -42,6 +43,7 @@ public class HelpPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
             int[] p = (int[])param;
 
             pageNum = p[0];
+            pageStart = p[0];
             pageLimit = p[0] + p[1];
             bool isButtonPage = (pageLimit > pageNum + 1);
             popupButtons[0].SetActive(isButtonPage);
@@ -51,6 +53,7 @@ public class HelpPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
         else
         {
             pageNum = 0;
+            pageStart = 0;
             pageLimit = titleArr.Length;
             popupButtons[0].SetActive(true);
             popupButtons[1].SetActive(false);
@@ -86,7 +89,7 @@ public class HelpPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
             case "left":
             case "right":
                 pageNum = (_buttonName.Equals("left")) ? pageNum - 1 : pageNum + 1;
-                pageNum = Mathf.Clamp(pageNum, 0, pageLimit - 1);
+                pageNum = Mathf.Clamp(pageNum, pageStart, pageLimit - 1);
                 SetPage();
                 break;
         }
@@ -96,7 +99,7 @@ public class HelpPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
     {
         nameText.text = titleArr[pageNum];
         contextText.text = contextArr[pageNum];
-        pageText.text = (pageNum + 1) + "/" + pageLimit;
+        pageText.text = (pageNum - pageStart + 1) + "/" + (pageLimit - pageStart);
         videoAnimator.Play("tutorial_" + pageNum.ToString("00"));
     }
 }

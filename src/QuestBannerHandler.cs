@@ -58,7 +58,7 @@ public class QuestBannerHandler : MonoBehaviour
 		float colorDelay = 3.2f;
 
 		// The banner slides down by 3.5 * 2 - 0.7 = 6.3 units.
-		parm = new TweenParms().Prop("localPosition", Vector3.down * (BANNER_HEIGHT*2-0.7f));
+		parm = new TweenParms().Prop("localPosition", Vector3.down * (BANNER_HEIGHT*2-0.7f) + Vector3.forward * _banner.transform.localPosition.z);
 		seq.Append(HOTween.To(_banner.transform, 0.7f, parm));
 		seq.AppendInterval(2.5f);
 		

@@ -60,6 +60,10 @@ public class QuestPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
             {
                 return -1;
             }
+            if (_a.GroupIndex * 100 + _a.Index == _b.GroupIndex * 100 + _b.Index)
+            {
+                return 0;
+            }
             return 1;
         });
 

@@ -152,6 +152,7 @@ public class StorePopupHandler : MonoBehaviour, IPopupWnd
 				BMPool.Abandon(itemRoots[i].GetChild(j).gameObject);
 			}
 		}
+		BlockItemList.Clear();
 	}
 
 	//-----------------------------------------------------
