@@ -56,17 +56,17 @@ public class DailyPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
                     if (isClaimed)
                         break;
                     isClaimed = true;
-                    int __itemIndex = DataContainer<Data.Root>.Data.gameData.record.dailyItemIndex;
-                    dailyItemList[__itemIndex].SetCheck(itemTypes[__itemIndex], delegate ()
+                    int itemIndex = DataContainer<Data.Root>.Data.gameData.record.dailyItemIndex;
+                    dailyItemList[itemIndex].SetCheck(itemTypes[itemIndex], delegate ()
                     {
-                        switch (itemTypes[__itemIndex])
+                        switch (itemTypes[itemIndex])
                         {
                             case DAILYITEM_TYPE.HINT:
-                                DataContainer<Data.Root>.Data.gameData.record.hintCount += itemValue[__itemIndex];
+                                DataContainer<Data.Root>.Data.gameData.record.hintCount += itemValue[itemIndex];
                                 break;
                             default:
-                                DataContainer<Data.Root>.Data.skinData[itemValue[__itemIndex]].record.state = 1;
-                                DataContainer<Data.Root>.Data.skinData[itemValue[__itemIndex]].SaveContext();
+                                DataContainer<Data.Root>.Data.skinData[itemValue[itemIndex]].record.state = 1;
+                                DataContainer<Data.Root>.Data.skinData[itemValue[itemIndex]].SaveContext();
                                 break;
                         }
                         DataContainer<Data.Root>.Data.gameData.record.dailyItemIndex++;
@@ -84,10 +84,10 @@ public class DailyPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
     {
         for (int i = 0; i < 5; i++)
         {
-            DailyItem __item = BMPool.GetItem("DailyItem", itemRoot).GetComponent<DailyItem>();
-            __item.transform.localPosition = new Vector3(-9.5f + 4.75f * i, 0f, -1f);
-            __item.Set(i, itemTypes[i], itemValue[i]);
-            dailyItemList.Add(__item);
+            DailyItem item = BMPool.GetItem("DailyItem", itemRoot).GetComponent<DailyItem>();
+            item.transform.localPosition = new Vector3(-9.5f + 4.75f * i, 0f, -1f);
+            item.Set(i, itemTypes[i], itemValue[i]);
+            dailyItemList.Add(item);
         }
     }
 

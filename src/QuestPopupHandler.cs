@@ -53,8 +53,8 @@ public class QuestPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
         }
         questItems.Clear();
 
-        List<Quest> __questlist = QuestManager.Quests;
-        __questlist.Sort((_a, _b) =>
+        List<Quest> questList = QuestManager.Quests;
+        questList.Sort((_a, _b) =>
         {
             if (_a.GroupIndex * 100 + _a.Index < _b.GroupIndex * 100 + _b.Index)
             {
@@ -67,12 +67,12 @@ public class QuestPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
             return 1;
         });
 
-        for (int i = 0; i < __questlist.Count; i++)
+        for (int i = 0; i < questList.Count; i++)
         {
-            QuestItem __item = BMPool.GetItem("QuestItem", questItemRoot).GetComponent<QuestItem>();
-            __item.Set(__questlist[i]);
-            __item.transform.localPosition = new Vector3(-5.5f + (i / 2) * 12.5f, (i % 2 == 0) ? 3.3f : -2.8f, -.01f);
-            questItems.Add(__item);
+            QuestItem item = BMPool.GetItem("QuestItem", questItemRoot).GetComponent<QuestItem>();
+            item.Set(questList[i]);
+            item.transform.localPosition = new Vector3(-5.5f + (i / 2) * 12.5f, (i % 2 == 0) ? 3.3f : -2.8f, -.01f);
+            questItems.Add(item);
         }
     }
 

@@ -101,10 +101,7 @@ public class SettingPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
                     OnQuest(1);
                 break;
             case "howToPlay":
-                {
-                    int[] __p = null;
-                    Scene.ShowPopup("HelpPopup", __p);
-                }
+                Scene.ShowPopup("HelpPopup");
                 break;
             case "rate":
                 PriveLio.Store.UncleBill.OpenStore(null, true);
