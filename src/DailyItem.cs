@@ -57,7 +57,7 @@ public class DailyItem : BMRecycler
 
         this.blackObj.SetActive(_index != DataContainer<Data.Root>.Data.gameData.record.dailyItemIndex);
 
-        if((int)_type == 0)
+        if(_type == DAILYITEM_TYPE.HINT)
         {
             this.countText.text = "x" + _value;
         }

@@ -82,7 +82,7 @@ public class DailyPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
 
     private void CreateDailyItem()
     {
-        for (int i = 0; i < 5; i++)
+        for (int i = 0; i < Utility.dailyItemCount; i++)
         {
             DailyItem item = BMPool.GetItem("DailyItem", itemRoot).GetComponent<DailyItem>();
             item.transform.localPosition = new Vector3(-9.5f + 4.75f * i, 0f, -1f);

@@ -228,10 +228,10 @@ public class Director : SingletonMonoBehaviour<Director>
 	public void OpenDailyPopup()
 	{
 		// daily item part
-		if( DataContainer<Root>.Data.gameData.record.dailyItemIndex < 5 )
+		if( DataContainer<Root>.Data.gameData.record.dailyItemIndex < Utility.dailyItemCount )
 		{
 			// The check compares the stored string with today's date from
-			// DateTime.Today.ToString(). It only runs while dailyItemIndex is below 5.
+			// DateTime.Today.ToString(). It only runs while a daily item is left.
 			bool enableDailyItem = !PlayerPrefs.GetString("LastDailyPopupTime", "none").Equals(System.DateTime.Today.ToString());
 			if( enableDailyItem )
 			{
