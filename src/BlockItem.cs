@@ -39,7 +39,7 @@ public class BlockItem : BMRecycler
 		useObj.SetActive(state == 2);
 		buttonText.text = (state == 0) ? "Locked" : (state == 1) ? "Select" : "In use";
 		buttonObj.GetComponent<tk2dSlicedSprite>().spriteName = (state == 1) ? "btn_square_green" : "btn_square_grey";
-		(buttonObj.GetComponent<BoxCollider>() as Collider).enabled = state != 0;
+		buttonObj.GetComponent<BoxCollider>().enabled = state != 0;
 	}
 
 	//-----------------------------------------------------

@@ -57,7 +57,7 @@ public class Cube : BMRecycler
             this.point[i] = _point;
         }
 
-        this.transform.localPosition    = Utility.GetWorldPos(new Vector3(_point.x, _isSetAniPos ? 20.0f : Utility.tileSize.y * 0.5f, (float)_point.y));
+        this.transform.localPosition    = Utility.GetWorldPos(new Vector3(_point.x, _isSetAniPos ? 20.0f : Utility.tileSize.y * 0.5f, _point.y));
         this.transform.localEulerAngles = Vector3.zero;
         this.transform.localScale       = Vector3.one;
 
@@ -328,7 +328,7 @@ public class Cube : BMRecycler
         {
             this.obj.transform.parent = this.transform.parent;
         }
-        Vector3 parent = Utility.GetWorldPos(new Vector3(_readyPoint.x, this.transform.localPosition.y, (float)_readyPoint.y));
+        Vector3 parent = Utility.GetWorldPos(new Vector3(_readyPoint.x, this.transform.localPosition.y, _readyPoint.y));
         this.transform.localPosition = new Vector3(parent.x + _conditioningValue.x, parent.y, parent.z + _conditioningValue.z);
         this.transform.localEulerAngles = Vector3.zero;
         this.obj.transform.parent = this.transform;

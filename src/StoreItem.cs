@@ -46,12 +46,12 @@ public class StoreItem : BMRecycler {
   					priceText.text = "Purchased";
   					priceText.scale = Vector3.one * 0.7f;
   					buttonObjs[0].GetComponent<tk2dSlicedSprite>().spriteName = "btn_square_grey";
-  					(buttonObjs[0].GetComponent<BoxCollider>() as Collider).enabled = false;
+  					buttonObjs[0].GetComponent<BoxCollider>().enabled = false;
   				}
   				else {
   					priceText.text = "$1.99";
   					buttonObjs[0].GetComponent<tk2dSlicedSprite>().spriteName = "btn_square_green";
-  					(buttonObjs[0].GetComponent<BoxCollider>() as Collider).enabled = true;
+  					buttonObjs[0].GetComponent<BoxCollider>().enabled = true;
   				}
   			}
   			break;
@@ -64,12 +64,12 @@ public class StoreItem : BMRecycler {
   				if(Context.AdManager.IsPossibleToShowVideo()) {
   					rewardText.text = "Watch video\nget free hint";
   					buttonObjs[1].GetComponent<tk2dSlicedSprite>().spriteName = "btn_square_green";
-  					(buttonObjs[1].GetComponent<BoxCollider>() as Collider).enabled = true;
+  					buttonObjs[1].GetComponent<BoxCollider>().enabled = true;
   				}
   				else {
   					rewardText.text = "Please wait\na moment";
   					buttonObjs[1].GetComponent<tk2dSlicedSprite>().spriteName = "btn_square_grey";
-  					(buttonObjs[1].GetComponent<BoxCollider>() as Collider).enabled = false;
+  					buttonObjs[1].GetComponent<BoxCollider>().enabled = false;
   				}
   			}
   			break;
@@ -100,7 +100,7 @@ public class StoreItem : BMRecycler {
   						priceText.text = "Purchased";
   						priceText.scale = Vector3.one * 0.7f;
   						buttonObjs[0].GetComponent<tk2dSlicedSprite>().spriteName = "btn_square_grey";
-  						(buttonObjs[0].GetComponent<BoxCollider>() as Collider).enabled = false;
+  						buttonObjs[0].GetComponent<BoxCollider>().enabled = false;
 					}
   				});
   			}
@@ -121,12 +121,12 @@ public class StoreItem : BMRecycler {
   						if(Context.AdManager.IsPossibleToShowVideo()) {
   							rewardText.text = "Watch video\nget free hint";
   							buttonObjs[1].GetComponent<tk2dSlicedSprite>().spriteName = "btn_square_green";
-  							(buttonObjs[1].GetComponent<BoxCollider>() as Collider).enabled = true;
+  							buttonObjs[1].GetComponent<BoxCollider>().enabled = true;
   						}
   						else {
   							rewardText.text = "Please wait\na moment";
   							buttonObjs[1].GetComponent<tk2dSlicedSprite>().spriteName = "btn_square_grey";
-  							(buttonObjs[1].GetComponent<BoxCollider>() as Collider).enabled = false;
+  							buttonObjs[1].GetComponent<BoxCollider>().enabled = false;
   						}
   					});
   				}
