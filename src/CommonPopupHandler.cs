@@ -41,47 +41,47 @@ public class CommonPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
             buttonSet[i].SetActive(false);
         }
 
-        string[] _commonStrArr = null;
+        string[] commonStrArr = null;
         switch (popupType)
         {
             case "BackPopup":
-                _commonStrArr = new string[] { "Back to Level", "Would you go back\nto the levels?", "Go Back", "Play On" };
+                commonStrArr = new string[] { "Back to Level", "Would you go back\nto the levels?", "Go Back", "Play On" };
                 SetLeftButtonColor("red");
                 buttonSet[0].SetActive(true);
                 break;
             case "HintPopup":
                 hintIcon.SetActive(true);
                 popupTexts[1].transform.localPosition = new Vector3(0f, -.4f, -1f);
-                _commonStrArr = new string[] { "Hint for Solution?", "Do you want to solve\nusing hint for this level?", "No", "Yes" };
+                commonStrArr = new string[] { "Hint for Solution?", "Do you want to solve\nusing hint for this level?", "No", "Yes" };
                 buttonSet[0].SetActive(true);
                 break;
             case "ExitPopup":
-                _commonStrArr = new string[] { "Quit the Game?", "Are you sure\nyou want to Quit", "Quit", "Play On" };
+                commonStrArr = new string[] { "Quit the Game?", "Are you sure\nyou want to Quit", "Quit", "Play On" };
                 SetLeftButtonColor("red");
                 buttonSet[0].SetActive(true);
                 break;
             case "RatePopup":
-                _commonStrArr = new string[] { "Having Fun?", "Are you enjoying\nour game?", "No", "Love it" };
+                commonStrArr = new string[] { "Having Fun?", "Are you enjoying\nour game?", "No", "Love it" };
                 buttonSet[0].SetActive(true);
                 break;
             case "Feedback":
-                _commonStrArr = new string[] { "Give Us Feedback", "Could you help us\nto make the game better?", "No", "Send" };
+                commonStrArr = new string[] { "Give Us Feedback", "Could you help us\nto make the game better?", "No", "Send" };
                 buttonSet[0].SetActive(true);
                 break;
             case "Rate":
-                _commonStrArr = new string[] { "Rate Us!", "Would you like to\nsupport our game by\nleaving a review?", "No", "Sure" };
+                commonStrArr = new string[] { "Rate Us!", "Would you like to\nsupport our game by\nleaving a review?", "No", "Sure" };
                 buttonSet[0].SetActive(true);
                 break;
             case "RewardHintPopup":
-                _commonStrArr = new string[] { "Reward", "You get Hint" };
+                commonStrArr = new string[] { "Reward", "You get Hint" };
                 buttonSet[1].SetActive(true);
                 break;
             case "RewardSkinPopup":
-                _commonStrArr = new string[] { "Reward", "You get Block Skin" };
+                commonStrArr = new string[] { "Reward", "You get Block Skin" };
                 buttonSet[1].SetActive(true);
                 break;
             case "ContinuePopup":
-                _commonStrArr = new string[] { "Continue?", "Do you want to continue\nlast unfinished game?", "New Game", "Continue" };
+                commonStrArr = new string[] { "Continue?", "Do you want to continue\nlast unfinished game?", "New Game", "Continue" };
                 popupTexts[2].scale = Vector3.one * 1f;
                 popupTexts[3].scale = Vector3.one * 1f;
                 SetLeftButtonColor("red");
@@ -89,9 +89,9 @@ public class CommonPopupHandler : MonoBehaviour, IPopupWnd, IHandlerBase
                 break;
         }
 
-        for (int i = 0; i < _commonStrArr.Length; i++)
+        for (int i = 0; i < commonStrArr.Length; i++)
         {
-            popupTexts[i].text = _commonStrArr[i];
+            popupTexts[i].text = commonStrArr[i];
         }
     }
 

@@ -119,20 +119,20 @@ public class Director : SingletonMonoBehaviour<Director>
 		Scene.ChangeTo("MainScene", firstRun);
 	}
 
-	private static void OnFIRTokenReceived(object sender, Firebase.Messaging.TokenReceivedEventArgs token) {
-		PriveLio.Diagnostics.Debugger.Log("devicetoken:" + token.Token);
-		DWATTHelper.logEvent("devicetoken", new[]{ token.Token });
+	private static void OnFIRTokenReceived(object sender, Firebase.Messaging.TokenReceivedEventArgs args) {
+		PriveLio.Diagnostics.Debugger.Log("devicetoken:" + args.Token);
+		DWATTHelper.logEvent("devicetoken", new[]{ args.Token });
 		// The push token is logged for analytics and passed to AppsFlyer for uninstall tracking.
-		AppsFlyer.updateServerUninstallToken(token.Token);
+		AppsFlyer.updateServerUninstallToken(args.Token);
 	}
 	
-	private void OnMessageArrived(ControlCenter.Msg msgs){
-		if( msgs != null )
+	private void OnMessageArrived(ControlCenter.Msg msg){
+		if( msg != null )
 		{
 			Debug.Log("arrived msg");
 			// Only "hint" messages are handled. The hint is added and saved in the popup's
 			// callback.
-			if( msgs.item.Equals("hint") )
+			if( msg.item.Equals("hint") )
 			{
 				Scene.ShowPopup("CommonPopup", "RewardHintPopup", (object _param) =>
 				    {

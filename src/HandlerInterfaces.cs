@@ -30,8 +30,8 @@ public interface IPopupWnd : IHandlerBase
 //=======================================================
 public interface IUIOverlay : IHandlerBase
 {
-	void OnEnterUIOveray(object param);
-	void OnLeaveUIOveray();
+	void OnEnterUIOverlay(object param);
+	void OnLeaveUIOverlay();
 }
 
 //=======================================================

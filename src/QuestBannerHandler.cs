@@ -40,7 +40,7 @@ public class QuestBannerHandler : MonoBehaviour
 		banner.Init(_quest);
 		currentZ--;
 
-		var tw = CoAnimateBanner(banner);
+		var tw = AnimateBanner(banner);
 
 		yield return StartCoroutine(tw.WaitForCompletion());
 
@@ -49,7 +49,7 @@ public class QuestBannerHandler : MonoBehaviour
 	}
 
 	//-----------------------------------------------------
-	Sequence CoAnimateBanner(QuestBanner _banner)
+	Sequence AnimateBanner(QuestBanner _banner)
 	{
 		Sequence seq = new Sequence();
 		TweenParms parm;

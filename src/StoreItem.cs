@@ -142,8 +142,8 @@ public class StoreItem : BMRecycler {
 		UncleBill.AskForBuy(item.GetPriceID(), item.consumable, success => {
 			Scene.Unlock();
 			if(success) {
-				foreach(var package in item.rewards) {
-					Wallet.Gain(package.itemId, package.count, "iap");
+				foreach(var reward in item.rewards) {
+					Wallet.Gain(reward.itemId, reward.count, "iap");
 					Wallet.Save();
 				}
 				

@@ -14,7 +14,7 @@ public class StorePopupHandler : MonoBehaviour, IPopupWnd
 
 	/// <summary>
 	/// storeItems, storeItemCounts, storeItemPrices and storeItemsPos are parallel arrays read with
-	/// one index. CreateStroeItem loops over storeItems.Length, so the other three must be at least
+	/// one index. CreateStoreItem loops over storeItems.Length, so the other three must be at least
 	/// as long.
 	/// </summary>
 	private STORE_TYPE[] storeItems = new STORE_TYPE[]
@@ -60,7 +60,7 @@ public class StorePopupHandler : MonoBehaviour, IPopupWnd
 	//-----------------------------------------------------
 	public void OnEnterPopup(object param)
 	{
-		CreateStroeItem();
+		CreateStoreItem();
 		// ButtonAction dispatches on the GameObject name. Toggle and button objects must be named
 		// "exit", "shop" or "blocks"; any other name only plays the click sound.
 		OnToggleTap(toggleButtons[0]);
@@ -119,7 +119,7 @@ public class StorePopupHandler : MonoBehaviour, IPopupWnd
 	}
 
 	//-----------------------------------------------------
-	void CreateStroeItem()
+	void CreateStoreItem()
 	{
 		for( int i=0;i<storeItems.Length;i++ )
 		{
