@@ -77,7 +77,7 @@ public class MainSceneHandler : MonoBehaviour, IGameScene {
 	
 	private void TouchAnimation() {
 		SequenceParms parms = new SequenceParms();
-		parms.OnStart(() => {;});
+		parms.OnStart(() => {});
 		parms.OnComplete(() => {if(!isTouched) TouchAnimation();});
 		
 		Sequence seq = new Sequence(parms);

@@ -533,7 +533,7 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 		BMSoundHelper.Play(_tile.type == TILE_TYPE.SOFT_SWITCH ? "Softswitch" : "Hardswitch");
 
 		// 오프이면 온, 온이면 오프
-		bool isSwitchOn = _tile.state == TILE_STATE.SWITCH_OFF ? true : false;
+		bool isSwitchOn = _tile.state == TILE_STATE.SWITCH_OFF;
 
 		for(int i = 0; i < _tile.effectPoint.Count; i++)
 		{
@@ -568,7 +568,7 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 						Scene.ChangeTo(param[0].ToString(), new object[]{(int)param[1], (int)param[2]});
 					else
 						Scene.ChangeTo(param[0].ToString(), (bool)param[1]);
-				} else if(_param != null && _param != null) // 다음 레벨(레벨 인덱스) & 레이팅 & 메인 화면
+				} else if(_param != null) // 다음 레벨(레벨 인덱스) & 레이팅 & 메인 화면
 					Scene.ChangeTo(_param.ToString());
 			} );
 	}
@@ -578,7 +578,7 @@ public class PlaySceneHandler : MonoBehaviour, IGameScene, IHandlerBase
 	{
 		gameState = GAME_STATE.GAMEOVER;
 
-		CUBE_DIRECTION direction = cube.direction;;
+		CUBE_DIRECTION direction = cube.direction;
 
 		if(direction != CUBE_DIRECTION.NONE && _dropPointIndex == 0)
 		{

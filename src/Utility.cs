@@ -15,19 +15,15 @@ public static class Utility {
 	public const int dailyItemCount = 5;
 	
 	public static Point GetTilePoint(Vector3 _mousePos) {
-  		Point point = new Point(Mathf.FloorToInt(_mousePos.x / tileSize.x), Mathf.FloorToInt(_mousePos.y / tileSize.z));
-  		
-  		return point;
+  		return new Point(Mathf.FloorToInt(_mousePos.x / tileSize.x), Mathf.FloorToInt(_mousePos.y / tileSize.z));
 	}
   	
   	public static Vector3 GetWorldPos(Vector3 _pos) {
-		Vector3 worldPos = new Vector3(
+		return new Vector3(
 			tileSize.x * 0.5f + _pos.x * tileSize.x - tileSize.x * tileMapMaxSize.x * 0.5f,
 			_pos.y,
 			tileSize.z * 0.5f + _pos.z * tileSize.z - tileSize.z * tileMapMaxSize.y * 0.5f
-		); 
-		
-		return worldPos;
+		);
  	}
  	
  	public static void AlarmRegister() {
